@@ -436,8 +436,9 @@ public class EditScreenUI : MonoBehaviour
         stateText = false;
         effectController.indexS = 999;
     }
-    public void CloseGroupContent()
+    public void CloseGroupContent(int index)
     {
+        Var.CurrentElement = index;
         foreach (Image row in MaskGroups)
         {
             row.color = Color.white;
@@ -510,7 +511,6 @@ public class EditScreenUI : MonoBehaviour
         {
             if (type == "Sticker")
                 ShowNewOptions("Masks", Var.CurrentElement);
-            else ShowNewOptions("Options", Var.CurrentElement);
         }
     }
     void LateUpdate()

@@ -15,7 +15,7 @@ public class effectController : MonoBehaviour {
     public static float current;
 
     public static bool hasSettings;
-    public static int indexS;
+    public static int indexS = 999;
     public Component[] filters;
     Lean.Touch.LeanDropDestroy _LeanDropDestroy;
     // Use this for initialization

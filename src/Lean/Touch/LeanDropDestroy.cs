@@ -41,7 +41,6 @@ namespace Lean.Touch
             Stickers.Clear();
             FindObjectOfType<EditScreenUI>().CloseGroup("Other");
             FindObjectOfType<XControll>().offAll();
-            FindObjectOfType<XControll>().CheckStickers();
             rot.SetDef();
         }
         /// <summary>
