@@ -498,7 +498,8 @@ public class EditScreenUI : MonoBehaviour
         _LeanDropDestroy.Stickers.Add(obj);
         FindObjectOfType<XControll>().CheckStickers();
         // The new element becomes active, so LateUpdate applies the slider to it from the next
-        // frame.
+        // frame. The slider first takes the element's own alpha.
+        Regulator.value = obj.GetComponent<SpriteRenderer>().color.a;
         _LeanDropDestroy.ActiveStiker = obj;
         foreach (GameObject row in GO_PanelElement)
         {

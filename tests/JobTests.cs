@@ -61,6 +61,7 @@ public class JobTests : SceneTest
         Assert.False(Shown("PanelSlider"));
         Do("wait 0.6");
         Assert.True(Shown("PanelSlider"));
+        Assert.Equal(new Vector3(25, 25, 25), sticker.transform.localScale);
         Do("tap UI/Panels/PanelMasks/Row0/Element1");
         Assert.Equal("element", Var.ModeVideoAds);
         Assert.NotNull(Find("UI/DialAds(Clone)"));

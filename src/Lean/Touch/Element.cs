@@ -110,6 +110,8 @@ namespace Lean.Touch
                 currentTime += Time.deltaTime;
                 yield return null;
             } while (currentTime <= time);
+            // The last step can stop short of t = 1, so the destination is set once more.
+            transform.localScale = destinationScale;
         }
         /// <summary>
         /// Press feedback: shrinks to 90% over 0.1 s, then returns to the scale captured when the

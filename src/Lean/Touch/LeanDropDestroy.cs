@@ -26,6 +26,8 @@ namespace Lean.Touch
                 droppedGameObject.GetComponent<Element>().HelpNumb--;
                 FindObjectOfType<EditScreenUI>().CloseNewElements();
                 Destroy(droppedGameObject);
+                // Destroy is deferred, so the element is hidden now for the check below.
+                droppedGameObject.SetActive(false);
             }
             // Runs whether or not the drop deleted anything.
             FindObjectOfType<XControll>().CheckStickers();
