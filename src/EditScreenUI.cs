@@ -88,13 +88,10 @@ public class EditScreenUI : MonoBehaviour
         UserPhoto.preserveAspect = false;
         if (File.Exists(Var.PathPhoto))
         {
-            Texture2D _texture2D = null;
-
-
             byte[] bytes = File.ReadAllBytes(Var.PathPhoto);
             // The 2x2 size is only a placeholder. LoadImage resizes the texture to the decoded
             // image.
-            _texture2D = new Texture2D(2, 2);
+            Texture2D _texture2D = new Texture2D(2, 2);
             _texture2D.LoadImage(bytes);
 
             // Pivot (1,1) is the sprite's top-right corner in normalised coordinates.

@@ -27,10 +27,9 @@ public class XControll : MonoBehaviour
     }
     public void CheckStickers()
     {
-        GameObject go = null;
         // GameObject.Find sees only active objects. Text labels are named "TextMask(Clone)" and do
         // not match, so they never turn the sticker indicator on.
-        go = GameObject.Find("Mask(Clone)");
+        GameObject go = GameObject.Find("Mask(Clone)");
         if (go!= null) stickerX.sprite = on;
         else stickerX.sprite = off;
     }

@@ -96,10 +96,9 @@ namespace Lean.Touch
             _EditScreenUI.ChangeSize = false;
         }
         
-        IEnumerator ScaleOverTime(Vector3 dest, float time)
+        IEnumerator ScaleOverTime(Vector3 destinationScale, float time)
         {
             Vector3 originalScale = transform.localScale;
-            Vector3 destinationScale = dest;
             float currentTime = 0.0f;
 
             do

@@ -25,17 +25,15 @@ namespace UnityStandardAssets.ImageEffects
 
 	public void setActive_10()
 	{	
-		bool st = true;
 		// Disabling the component stops Unity calling OnRenderImage, so the tint is removed.
-		base.enabled=st;
-		Active=st;
+		base.enabled=true;
+		Active=true;
 	}
 
 	public void setDis_10()
 	{	
-		bool st = false;
-		base.enabled=st;
-		Active=st;
+		base.enabled=false;
+		Active=false;
 	}
 
 
