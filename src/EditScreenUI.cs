@@ -436,9 +436,9 @@ public class EditScreenUI : MonoBehaviour
     public void CloseGroupContent(int index)
     {
         Var.CurrentElement = index;
-        foreach (Image row in MaskGroups)
+        foreach (Image group in MaskGroups)
         {
-            row.color = Color.white;
+            group.color = Color.white;
         }
         // Var.CurrentElement must be a valid index into MaskGroups, GO_PanelElement, PanelElement
         // and Render. The selected group is tinted and the rest reset to white.
